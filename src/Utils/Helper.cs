@@ -20,9 +20,7 @@ namespace IXVEVO.OCF.Common.Utils
         {
             get
             {
-                string windir = Path.GetPathRoot(Environment.SystemDirectory);
-
-                return File.Exists(Path.Combine(windir, @"Windows\syswow64\notepad.exe"));
+                return Environment.Is64BitOperatingSystem;
             }
         }
 
