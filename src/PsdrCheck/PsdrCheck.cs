@@ -65,7 +65,7 @@ namespace IXVEVO.OCF.Common.PsdrCheck
                         if (!psdrExist.HasValue)
                             psdrExist = IsCompatibleVersion;
 
-                        resourceKey.SetValue("PSDRPresent", psdrExist.Value, RegistryValueKind.String);
+                        resourceKey.SetValue("PSDRPresent", psdrExist.Value.ToString(), RegistryValueKind.String);
                     }
                     else
                     {
