@@ -216,18 +216,18 @@ namespace IXVEVO.OCF.Common.AdsService
             DeviceWarrantyData deviceWarrantyData = null;
             try
             {
-                using (RegistryKey deviceWarramntyFullKey = Registry.LocalMachine.OpenSubKey(deviceWarrantyKey))
+                using (RegistryKey deviceWarrantyFullKey = Registry.LocalMachine.OpenSubKey(deviceWarrantyKey))
                 {
-                    if (deviceWarramntyFullKey != null)
+                    if (deviceWarrantyFullKey != null)
                     {
                         deviceWarrantyData = new DeviceWarrantyData()
                         {
-                            CED = deviceWarramntyFullKey.GetValue("CED", string.Empty).ToString(),
-                            WED = deviceWarramntyFullKey.GetValue("WED", string.Empty).ToString(),
-                            WSD = deviceWarramntyFullKey.GetValue("WSD", string.Empty).ToString(),
+                            CED = deviceWarrantyFullKey.GetValue("CED", string.Empty).ToString(),
+                            WED = deviceWarrantyFullKey.GetValue("WED", string.Empty).ToString(),
+                            WSD = deviceWarrantyFullKey.GetValue("WSD", string.Empty).ToString(),
                         };
                         if (deviceWarrantyKey == RegKeyCommonPaths.HKLM_HPActiveSupport_HPSF_Warranty)
-                            deviceWarrantyData.BOD = deviceWarramntyFullKey.GetValue("Born_On_Date", string.Empty).ToString();
+                            deviceWarrantyData.BOD = deviceWarrantyFullKey.GetValue("Born_On_Date", string.Empty).ToString();
                     }
                 }
             }
