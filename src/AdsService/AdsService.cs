@@ -179,10 +179,10 @@ namespace IXVEVO.OCF.Common.AdsService
             {
                 if (activeSupportDeviceKey != null)
                 {
-                    string[] activeSupportDeviceNames = activeSupportDeviceKey.GetValueNames();
+                    string[] activeSupportDeviceValueNames = activeSupportDeviceKey.GetValueNames();
                     int inkLevelsCount = 0;
                     string inkLevels = string.Empty;
-                    foreach (var valueName in activeSupportDeviceNames)
+                    foreach (var valueName in activeSupportDeviceValueNames)
                     {
                         if (valueName.ToLower().Contains("ink_") ||
                             valueName.ToLower().Contains("toner_") ||
